@@ -1,0 +1,36 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PlateSegment : MonoBehaviour {
+	
+	/// <summary>
+	/// The segment is removed once its right end, position.x + length, passes x = -20.
+	/// </summary>
+	public float length;
+	
+	void Start () {}
+	
+	void LateUpdate () {
+
+		if(!Globals.gameOver){
+			var velocityTemp = rigidbody2D.velocity;
+			
+				velocityTemp.x = -Globals.globalSpeed * (60*Time.deltaTime);
+
+			rigidbody2D.velocity = velocityTemp;
+
+			// Velocity is reset every frame from the global speed; the 60*deltaTime factor keeps
+			// the per-frame speed value calibrated to a 60 fps frame.
+			if(transform.position.x + length < -20){
+				Destroy(gameObject);
+			}
+		}else{
+
+			var xTemp = 0;
+			var velocityTemp = rigidbody2D.velocity;
+			velocityTemp.x = xTemp;
+			rigidbody2D.velocity = velocityTemp;
+		}
+	}
+	
+}
