@@ -403,8 +403,8 @@ public class GameController : UnityEngine.MonoBehaviour
 		// The first solid-platform interval is randomized between 100 and 299. The int overload of
 		// Random.Range excludes the maximum.
 		Globals.platformGen.solidPlatformInterval = UnityEngine.Random.Range(100, 300);
-		Globals.platformGen.startSolidPlatformPos = 0F;
-		Globals.platformGen.nextObstaclePoint = 0F;
+		Globals.platformGen.startSolidPlatformPos = 0;
+		Globals.platformGen.nextObstaclePoint = 0;
 		Globals.wingsBar.Reset();
 		Globals.wingsBar.gameObject.SetActive(true);
 		Globals.distText.gameObject.SetActive(true);
