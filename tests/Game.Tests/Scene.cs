@@ -12,7 +12,7 @@ public abstract class SceneTest
 	{
 		Random.seed = 7;
 		PlayerPrefs.DeleteAll();
-		(Globals.bestScore, Globals.sound, Globals.graphics) = (0, 0, 0);
+		(Globals.bestScore, Globals.sound, Globals.graphics, Globals.regHash2) = (0, 0, 0, null);
 		Program.Start();
 	}
 
