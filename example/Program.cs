@@ -62,8 +62,7 @@ public static class Program
 		{
 			if (!Globals.eventSys.activeSelf || !GameObject.Find(button.path))
 				return $"{arg} is not on screen | {State()}";
-			button.click();
-			Engine.Frame();
+			Engine.Frame(button.click);
 		}
 		else if (command == "touch" && touchable.TryGetValue(arg, out var find))
 		{
@@ -71,8 +70,7 @@ public static class Program
 			var nearest = find().OrderBy(c => Math.Abs(c.transform.position.x - player.x) + Math.Abs(c.transform.position.y - player.y)).FirstOrDefault();
 			if (nearest == null)
 				return $"no {arg} to touch | {State()}";
-			nearest.gameObject.SendMessage("OnTriggerEnter2D", Globals.player.collider2D);
-			Engine.Frame();
+			Engine.Frame(() => nearest.gameObject.SendMessage("OnTriggerEnter2D", Globals.player.collider2D));
 		}
 		else
 			return Usage;

@@ -137,7 +137,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) => values[key] = value;
 		public static void SetInt(string key, int value) => values[key] = value;
 		public static string GetString(string key) => values.TryGetValue(key, out var v) ? v as string : "";
-		public static int GetInt(string key) => values.TryGetValue(key, out var v) && v is int i ? i : 0;
 		public static bool HasKey(string key) => values.ContainsKey(key);
 		public static void DeleteAll() => values.Clear();
 	}

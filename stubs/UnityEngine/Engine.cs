@@ -49,9 +49,9 @@ namespace UnityEngine
 				Frame();
 		}
 
-		// One frame: bodies move, then Start, Update, coroutines, LateUpdate, OnGUI, and the
-		// destroys that the frame asked for.
-		public static void Frame()
+		// One frame: bodies move, then Start, the host's events (clicks, contacts), Update,
+		// coroutines, LateUpdate, OnGUI, and the destroys that the frame asked for.
+		public static void Frame(Action events = null)
 		{
 			frame++;
 			Time.deltaTime = FrameStep * Time.timeScale;
@@ -73,6 +73,7 @@ namespace UnityEngine
 					script.started = true;
 					Send(script, "Start");
 				}
+			events?.Invoke();
 			Call(scripts, "Update");
 			foreach (var r in routines.ToList())
 				if (r.frame < frame && routines.Contains(r) && (!r.owner || !r.owner.gameObject.activeInHierarchy || !r.routine.MoveNext()))

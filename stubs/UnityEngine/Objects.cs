@@ -36,7 +36,7 @@ namespace UnityEngine
 		{
 			for (var t = from.GetType(); t != null; t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-					if (!f.IsNotSerialized && !f.IsInitOnly)
+					if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false))
 						f.SetValue(to, CopyValue(f.GetValue(from), map));
 		}
 
@@ -53,7 +53,7 @@ namespace UnityEngine
 					copy.SetValue(CopyValue(array.GetValue(i), map), i);
 				return copy;
 			}
-			if (value is Object || !value.GetType().IsSerializable)
+			if (value is Object || !value.GetType().IsDefined(typeof(SerializableAttribute), false))
 				return value;
 			var plain = Activator.CreateInstance(value.GetType());
 			CopyFields(value, plain, map);
@@ -102,7 +102,6 @@ namespace UnityEngine
 		}
 
 		public Component AddComponent(Type type) => Attach(type);
-		public T AddComponent<T>() where T : Component => (T)Attach(typeof(T));
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 

@@ -26,10 +26,10 @@ public class JobTests : SceneTest
 	[Fact]
 	public void PlayRunsTheIntroThenTheRun()
 	{
-		Do("click play", "wait 1");
+		Do("click play", "wait 1.05");
 		Assert.False(Globals.menuScreen.activeSelf);
 		Assert.Equal((0f, 0f, 0f), (Camera.main.transform.position.x, Globals.worldOffset, Globals.ambientMusic.volume));
-		Do("wait 1.1");
+		Do("wait 1");
 		Assert.Equal(50, Object.FindObjectsOfType<Bat>().Length);
 		Do("wait 0.8");
 		Assert.Equal(0, Globals.globalSpeed);
@@ -269,7 +269,7 @@ public class JobTests : SceneTest
 		Assert.Equal(0.3f, element.GetComponent<SpriteRenderer>().color.r, 1);
 		var menuScroll = smoke.mainTextureOffset.x - offset;
 		offset = smoke.mainTextureOffset.x;
-		Do("click play", "wait 1");
+		Do("click play", "wait 1.1");
 		Assert.True(smoke.mainTextureOffset.x - offset > 5 * menuScroll);
 		Assert.Equal(Camera.main.transform.position.x, sky.position.x, 3);
 	}
