@@ -76,7 +76,7 @@ namespace UnityEngine
 			events?.Invoke();
 			Call(scripts, "Update");
 			foreach (var r in routines.ToList())
-				if (r.frame < frame && routines.Contains(r) && (!r.owner || !r.owner.gameObject.activeInHierarchy || !r.routine.MoveNext()))
+				if (r.frame < frame && (!r.owner || !r.owner.gameObject.activeInHierarchy || !r.routine.MoveNext()))
 					routines.Remove(r);
 			Call(scripts, "LateUpdate");
 			Call(scripts, "OnGUI");
@@ -129,7 +129,6 @@ namespace UnityEngine
 			}
 			else if (obj is Component c)
 				c.gameObject.components.Remove(c);
-			routines.RemoveAll(r => !r.owner);
 		}
 
 		static void Load(int level)
