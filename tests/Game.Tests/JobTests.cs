@@ -104,7 +104,6 @@ public class JobTests : SceneTest
 		Do("wait 0.3");
 		Assert.False(feather);
 		Feather.DestroyAllFeathers();
-		Do("wait 0");
 		Engine.Frame();
 		Assert.Empty(Object.FindObjectsOfType<Feather>());
 	}
@@ -168,7 +167,7 @@ public class JobTests : SceneTest
 		Do("wait 5", "press B");
 		Spawn<Saw>(Globals.data.saw, 4, 0);
 		var ground = Globals.platformContainer.transform.GetChild(0).gameObject;
-		Do("wait 0.1", "touch saw");
+		Do("touch saw");
 		var score = Globals.score;
 		Assert.Equal(score, Globals.bestScore);
 		Do("wait 0.7");
