@@ -15,12 +15,12 @@ public class PlateSegment : MonoBehaviour {
 		if(!Globals.gameOver){
 			var velocityTemp = rigidbody2D.velocity;
 			
-				velocityTemp.x = -Globals.globalSpeed * (60*Time.deltaTime);
+				velocityTemp.x = -Globals.globalSpeed;
 
 			rigidbody2D.velocity = velocityTemp;
 
-			// Velocity is reset every frame from the global speed; the 60*deltaTime factor keeps
-			// the per-frame speed value calibrated to a 60 fps frame.
+			// Velocity is reset every frame from the global speed, in units a second, so the
+			// ground keeps its pace at any frame rate.
 			if(transform.position.x + length < -20){
 				Destroy(gameObject);
 			}

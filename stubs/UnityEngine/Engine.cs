@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		public const float FrameStep = 1f / 60;
+		public static float FrameStep = 1f / 60;
 		internal static readonly List<GameObject> scene = new List<GameObject>();
 		internal static readonly List<(MonoBehaviour owner, IEnumerator routine, int frame)> routines = new List<(MonoBehaviour, IEnumerator, int)>();
 		internal static readonly List<Object> doomed = new List<Object>();
@@ -30,10 +30,11 @@ namespace UnityEngine
 			return root;
 		}
 
-		// A fresh start: the clock at zero, no keys, and level 0 built.
+		// A fresh start: the clock at zero, 60 frames a second, no keys, and level 0 built.
 		public static void Start()
 		{
 			Time.time = Time.realtimeSinceStartup = 0;
+			FrameStep = 1f / 60;
 			Time.timeScale = 1;
 			Input.held.Clear();
 			Load(0);

@@ -17,6 +17,10 @@ public class JobTests : SceneTest
 		Do("wait 1");
 		Assert.False(Globals.transitPlane.enabled);
 		Assert.Equal(ground - 1f, Globals.platformGen.oldPlateSegment.transform.position.x, 2);
+		var plate = Globals.platformGen.oldPlateSegment.transform;
+		(ground, Engine.FrameStep) = (plate.position.x, 1f / 30);
+		Do("wait 1");
+		Assert.Equal(ground - 1f, plate.position.x, 2);
 		Assert.True(Globals.menuScreen.activeSelf);
 		Assert.Equal("1 234 567", Globals.mainScreenScores.bestScoreText.text);
 		Assert.Equal("SOUND OFF", Globals.menu.soundButtonText.text);
