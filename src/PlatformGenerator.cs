@@ -329,7 +329,8 @@ public class PlatformGenerator : MonoBehaviour {
 			if(i != 0 && last != lineDir){
 				
 				if(type == 2){
-					if(i*2 + 2 > platform.cracked.fragment.position.x || i*2 - 2 < platform.cracked.fragment.position.x){
+					var crackX = platform.cracked.fragment.position.x - platform.transform.position.x;
+					if(i*2 + 2 > crackX && i*2 - 2 < crackX){
 						last = 3;
 						// Near the crack the last bundle prefab is excluded, because the range
 						// upper bound is exclusive.
