@@ -15,9 +15,6 @@ public class Feather : UnityEngine.MonoBehaviour
 	// Use this for initialization
 	public virtual void Start()
 	{
-		// Every new feather clears the shared flag, so a feather spawned after DestroyAllFeathers
-		// lets that flag's remaining effect on the others lapse.
-		destroyFlag = false;
 	}
 	
 	// Update is called once per frame
@@ -99,6 +96,8 @@ public class Feather : UnityEngine.MonoBehaviour
 	
 	public static void DestroyAllFeathers()
 	{
+		// The flag stays set until the next intro clears it, so a feather spawned before then
+		// cannot cancel the request for the others.
 		destroyFlag = true;
 	}
 }

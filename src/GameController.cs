@@ -363,6 +363,7 @@ public class GameController : UnityEngine.MonoBehaviour
 			{
 				batsFlag = true;
 				Bat.Reset();
+				Feather.destroyFlag = false;
 				Bat.CreateBatsCloud(50, new UnityEngine.Vector3(-12.4F, 1.5F, 3f), 0.3F);
 			}
 			if (val > 2.8F)
