@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		public static float FrameStep = 1f / 60;
+		public static float FrameStep;
 		internal static readonly List<GameObject> scene = new List<GameObject>();
 		internal static readonly List<(MonoBehaviour owner, IEnumerator routine, int frame)> routines = new List<(MonoBehaviour, IEnumerator, int)>();
 		internal static readonly List<Object> doomed = new List<Object>();
