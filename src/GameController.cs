@@ -32,7 +32,7 @@ public class GameController : UnityEngine.MonoBehaviour
 			// Distance is elapsed run time multiplied by constant speed. Example: 12.5 s at
 			// maxSpeed 8 gives 100, and Ceil makes the score an int that rounds up.
 			Globals.distance = (UnityEngine.Time.time - startRun) * Globals.maxSpeed;
-			Globals.score = ((int)UnityEngine.Mathf.Ceil(Globals.distance));
+			Globals.score = (int)UnityEngine.Mathf.Ceil(Globals.distance);
 		}
 		distanceText.text = Sys.NormalizeTextScore(Globals.score.ToString());
 		if (UnityEngine.Time.time > starbatsTimer)
@@ -134,22 +134,21 @@ public class GameController : UnityEngine.MonoBehaviour
 			{
 				isEndedFlag = true;
 				timer = UnityEngine.Time.time;
-				var gc = UnityEngine.Camera.main.transform.position;
-				gc.x = -20F;
-				UnityEngine.Camera.main.transform.position = gc;
-				var gg = 0.3916386F;
-				var gi = UnityEngine.Camera.main.transform.position;
-				gi.y = gg;
-				UnityEngine.Camera.main.transform.position = gi;
+				var camPosX = UnityEngine.Camera.main.transform.position;
+				camPosX.x = -20F;
+				UnityEngine.Camera.main.transform.position = camPosX;
+				var camPosY = UnityEngine.Camera.main.transform.position;
+				camPosY.y = 0.3916386F;
+				UnityEngine.Camera.main.transform.position = camPosY;
 				var cam = (UpdateCamera) UnityEngine.Camera.main.GetComponent(typeof(UpdateCamera));
 				cam.player = Globals.player.gameObject;
 				// Camera, worldOffset and the menu objects all sit at x = -20. StartGame lerps
 				// these from -20 back to 0, so the values must stay in step.
 				Globals.worldOffset = -20F;
 				var mainMenuObj = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(Globals.data.mainMenuObjects, new UnityEngine.Vector3(-20F, 0F, 0F), UnityEngine.Quaternion.identity);
-				var gl = Globals.water.transform.position;
-				gl.x = -30F;
-				Globals.water.transform.position = gl;
+				var waterPos = Globals.water.transform.position;
+				waterPos.x = -30F;
+				Globals.water.transform.position = waterPos;
 				Globals.water.isStarted = false;
 				Globals.water.isEnded = false;
 				Globals.water.audio.volume = 0F;
@@ -171,21 +170,21 @@ public class GameController : UnityEngine.MonoBehaviour
 				Globals.distText.gameObject.SetActive(false);
 				// Every generated platform under the container is destroyed. Destroy is deferred
 				// to the end of the frame, so the children can still be enumerated here.
-				var ranGen44Enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(Globals.platformContainer.transform);
-				while (ranGen44Enumerator.MoveNext())
+				var childEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(Globals.platformContainer.transform);
+				while (childEnumerator.MoveNext())
 				{
-					object current = ranGen44Enumerator.Current;
+					object current = childEnumerator.Current;
 					if (!(current is UnityEngine.Transform))
 					{
 						current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(UnityEngine.Transform));
 					}
 					UnityEngine.Transform child = (UnityEngine.Transform) current;
 					UnityEngine.Object.Destroy(child.gameObject);
-					UnityScript.Lang.UnityRuntimeServices.Update(ranGen44Enumerator, child);
+					UnityScript.Lang.UnityRuntimeServices.Update(childEnumerator, child);
 				}
 				Globals.gameState = State.menu;
 				Globals.player.transform.position = new UnityEngine.Vector3(-3.75F, 0.3798665F, 0F);
-				if (((UnityEngine.Object) Globals.ragdoll))
+				if (Globals.ragdoll)
 				{
 					UnityEngine.Object.Destroy(Globals.ragdoll.gameObject);
 				}
@@ -206,9 +205,9 @@ public class GameController : UnityEngine.MonoBehaviour
 				// and the ambient music rises from 0 to 1.
 				var val = (UnityEngine.Time.time - timer) * 2F;
 				Globals.transitPlane.enabled = true;
-				var gr = (UnityEngine.Color)Globals.transitPlane.color;
-				var gq = gr.a = UnityEngine.Mathf.Lerp(1F, 0F, val);
-				var gp = Globals.transitPlane.color = gr;
+				var planeColor = Globals.transitPlane.color;
+				planeColor.a = UnityEngine.Mathf.Lerp(1F, 0F, val);
+				Globals.transitPlane.color = planeColor;
 				Globals.ambientMusic.volume = UnityEngine.Mathf.Lerp(0F, 1F, val);
 				if (val > 1F)
 				{
@@ -247,20 +246,19 @@ public class GameController : UnityEngine.MonoBehaviour
 			{
 				isEndedFlag = true;
 				timer = UnityEngine.Time.time;
-				var gc = UnityEngine.Camera.main.transform.position;
-				gc.x = -20F;
-				UnityEngine.Camera.main.transform.position = gc;
-				var gg = 0.3916386F;
-				var gi = UnityEngine.Camera.main.transform.position;
-				gi.y = gg;
-				UnityEngine.Camera.main.transform.position = gi;
+				var camPosX = UnityEngine.Camera.main.transform.position;
+				camPosX.x = -20F;
+				UnityEngine.Camera.main.transform.position = camPosX;
+				var camPosY = UnityEngine.Camera.main.transform.position;
+				camPosY.y = 0.3916386F;
+				UnityEngine.Camera.main.transform.position = camPosY;
 				var cam = (UpdateCamera) UnityEngine.Camera.main.GetComponent(typeof(UpdateCamera));
 				cam.player = Globals.player.gameObject;
 				Globals.worldOffset = -20F;
 				var mainMenuObj = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(Globals.data.mainMenuObjects, new UnityEngine.Vector3(-20F, 0F, 0F), UnityEngine.Quaternion.identity);
-				var gl = Globals.water.transform.position;
-				gl.x = -30F;
-				Globals.water.transform.position = gl;
+				var waterPos = Globals.water.transform.position;
+				waterPos.x = -30F;
+				Globals.water.transform.position = waterPos;
 				Globals.water.isStarted = false;
 				Globals.water.isEnded = false;
 				Globals.water.audio.volume = 0F;
@@ -277,21 +275,21 @@ public class GameController : UnityEngine.MonoBehaviour
 				Globals.platformGen.skyFeatherCounter = 0;
 				Globals.wingsBar.gameObject.SetActive(false);
 				Globals.distText.gameObject.SetActive(false);
-				var ranGen45Enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(Globals.platformContainer.transform);
-				while (ranGen45Enumerator.MoveNext())
+				var childEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(Globals.platformContainer.transform);
+				while (childEnumerator.MoveNext())
 				{
-					object current = ranGen45Enumerator.Current;
+					object current = childEnumerator.Current;
 					if (!(current is UnityEngine.Transform))
 					{
 						current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(UnityEngine.Transform));
 					}
 					UnityEngine.Transform child = (UnityEngine.Transform) current;
 					UnityEngine.Object.Destroy(child.gameObject);
-					UnityScript.Lang.UnityRuntimeServices.Update(ranGen45Enumerator, child);
+					UnityScript.Lang.UnityRuntimeServices.Update(childEnumerator, child);
 				}
 				Globals.gameState = State.menu;
 				Globals.player.transform.position = new UnityEngine.Vector3(-3.75F, 0.3798665F, 0F);
-				if (((UnityEngine.Object) Globals.ragdoll))
+				if (Globals.ragdoll)
 				{
 					UnityEngine.Object.Destroy(Globals.ragdoll.gameObject);
 				}
@@ -308,9 +306,9 @@ public class GameController : UnityEngine.MonoBehaviour
 			{
 				var val = (UnityEngine.Time.time - timer) * 2F;
 				Globals.transitPlane.enabled = true;
-				var gr = (UnityEngine.Color)Globals.transitPlane.color;
-				var gq = gr.a = UnityEngine.Mathf.Lerp(1F, 0F, val);
-				var gp = Globals.transitPlane.color = gr;
+				var planeColor = Globals.transitPlane.color;
+				planeColor.a = UnityEngine.Mathf.Lerp(1F, 0F, val);
+				Globals.transitPlane.color = planeColor;
 				Globals.ambientMusic.volume = UnityEngine.Mathf.Lerp(0F, 1F, val);
 				if (val > 1F)
 				{
@@ -331,8 +329,8 @@ public class GameController : UnityEngine.MonoBehaviour
 	public virtual System.Collections.IEnumerator StartGame()
 	{
 		Globals.player.rigidbody2D.isKinematic = false;
-		var gc = (UnityEngine.Behaviour) Globals.player.GetComponent(typeof(UnityEngine.Animator));
-		gc.enabled = true;
+		var animator = (UnityEngine.Behaviour) Globals.player.GetComponent(typeof(UnityEngine.Animator));
+		animator.enabled = true;
 		((UnityEngine.Animator) Globals.player.GetComponent(typeof(UnityEngine.Animator))).SetBool("reset", true);
 		Globals.globalSpeed = 1.6F;
 		Globals.distance = 0F;
@@ -382,10 +380,9 @@ public class GameController : UnityEngine.MonoBehaviour
 			}
 			// The camera and worldOffset move from -20 to 0 during the first second. Lerp clamps
 			// at 1, so they then hold at 0.
-			var gf = UnityEngine.Mathf.Lerp(-20F, 0F, val);
-			var ge = UnityEngine.Camera.main.transform.position;
-			ge.x = gf;
-			UnityEngine.Camera.main.transform.position = ge;
+			var camPos = UnityEngine.Camera.main.transform.position;
+			camPos.x = UnityEngine.Mathf.Lerp(-20F, 0F, val);
+			UnityEngine.Camera.main.transform.position = camPos;
 			// The ambient music fades out over the first 0.5 s.
 			Globals.ambientMusic.volume = UnityEngine.Mathf.Lerp(1F, 0F, val * 2F);
 			Globals.worldOffset = UnityEngine.Mathf.Lerp(-20F, 0F, val);
@@ -420,10 +417,9 @@ public class GameController : UnityEngine.MonoBehaviour
 			var val = UnityEngine.Time.time - timer;
 			Globals.transitPlane.enabled = true;
 			// A one-second fade from opaque to clear is run when the scene starts.
-			var gf = UnityEngine.Mathf.Lerp(1F, 0F, val);
-			var ge = (UnityEngine.Color)Globals.transitPlane.color;
-			var gh = ge.a = gf;
-			var gg = Globals.transitPlane.color = ge;
+			var planeColor = Globals.transitPlane.color;
+			planeColor.a = UnityEngine.Mathf.Lerp(1F, 0F, val);
+			Globals.transitPlane.color = planeColor;
 			if (val > 1F)
 			{
 				Globals.transitPlane.enabled = false;
