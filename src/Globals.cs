@@ -65,43 +65,43 @@ public class Globals : MonoBehaviour
         gameOver = false;
         // GameObject.Find returns null for a missing or inactive object, so each lookup here
         // throws NullReferenceException if the scene name changes.
-        player = ((Player)(GameObject.Find("Player").GetComponent(typeof(Player))));
-        playerWings = ((PlayerWings)(GameObject.Find("PlayerWings").GetComponent(typeof(PlayerWings))));
-        water = ((Water)(GameObject.Find("Water").GetComponent(typeof(Water))));
-        data = ((Data)(GameObject.Find("MainController").GetComponent(typeof(Data))));
-        canvas = ((Canvas)(GameObject.Find("Canvas").GetComponent(typeof(Canvas))));
-        platformGen = ((PlatformGenerator)(GameObject.Find("MainController").GetComponent(typeof(PlatformGenerator))));
-        controller = ((GameController)(GameObject.Find("MainController").GetComponent(typeof(GameController))));
+        player = (Player)GameObject.Find("Player").GetComponent(typeof(Player));
+        playerWings = (PlayerWings)GameObject.Find("PlayerWings").GetComponent(typeof(PlayerWings));
+        water = (Water)GameObject.Find("Water").GetComponent(typeof(Water));
+        data = (Data)GameObject.Find("MainController").GetComponent(typeof(Data));
+        canvas = (Canvas)GameObject.Find("Canvas").GetComponent(typeof(Canvas));
+        platformGen = (PlatformGenerator)GameObject.Find("MainController").GetComponent(typeof(PlatformGenerator));
+        controller = (GameController)GameObject.Find("MainController").GetComponent(typeof(GameController));
         eventSys = GameObject.Find("EventSystem");
         platformContainer = GameObject.Find("PlatformContainer");
         gameState = State.menu;
         // A path with a slash finds the named child under Main Camera.
         smokePlane = GameObject.Find("Main Camera/ScreenSmoke");
-        transitPlane = ((SpriteRenderer)(GameObject.Find("Main Camera/TransitionPlane").GetComponent(typeof(SpriteRenderer))));
-        menu = ((Menu)(GameObject.Find("MainController").GetComponent(typeof(Menu))));
+        transitPlane = (SpriteRenderer)GameObject.Find("Main Camera/TransitionPlane").GetComponent(typeof(SpriteRenderer));
+        menu = (Menu)GameObject.Find("MainController").GetComponent(typeof(Menu));
         menuScreen = GameObject.Find("Canvas/MainScreen");
         gameMenuScreen = GameObject.Find("Canvas/InGameScreen");
         // Find cannot see inactive objects, so these screens must be looked up while still active
         // and only hidden afterwards.
-        gameMenuScreen.SetActive((false));
-        wingsBar = ((WingsBar)(GameObject.Find("WingsBar").GetComponent(typeof(WingsBar))));
-        (wingsBar).gameObject.SetActive((false));
-        ambientMusic = ((AudioSource)(GameObject.Find("AmbientMusic").GetComponent(typeof(AudioSource))));
-        distText = (Text)(GameObject.Find("Canvas/Distance").GetComponent(typeof(Text)));
-        distText.gameObject.SetActive((false));
-        mainScreenScores = ((MainScreenScores)(GameObject.Find("MainController").GetComponent(typeof(MainScreenScores))));
+        gameMenuScreen.SetActive(false);
+        wingsBar = (WingsBar)GameObject.Find("WingsBar").GetComponent(typeof(WingsBar));
+        wingsBar.gameObject.SetActive(false);
+        ambientMusic = (AudioSource)GameObject.Find("AmbientMusic").GetComponent(typeof(AudioSource));
+        distText = (Text)GameObject.Find("Canvas/Distance").GetComponent(typeof(Text));
+        distText.gameObject.SetActive(false);
+        mainScreenScores = (MainScreenScores)GameObject.Find("MainController").GetComponent(typeof(MainScreenScores));
         // Must run after mainScreenScores is assigned on the line above.
         mainScreenScores.UpdateMainScreenScores();
         playerNameChange = playerName;
         // Starting world position offset, in world units.
-        worldOffset = (float)(-20);
+        worldOffset = -20F;
         // Overrides the 6.0 set at the top, so the menu scrolls at 1.0 until something else
         // changes globalSpeed.
         globalSpeed = 1.0F;
         // graphics and sound are stored as ints and converted through IntToBool; if nothing set
         // them before Start, they still hold the int default of 0.
-        Sys.SetSettingGfx((Sys.IntToBool(graphics)));
-        Sys.SetSettingSound((Sys.IntToBool(sound)));
+        Sys.SetSettingGfx(Sys.IntToBool(graphics));
+        Sys.SetSettingSound(Sys.IntToBool(sound));
         // Called after both settings are applied so the buttons show the current state.
         menu.ChangeSettingButtonsState();
     }
