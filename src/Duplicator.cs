@@ -21,27 +21,27 @@ public class Duplicator : UnityEngine.MonoBehaviour
 			newMenuLine.name = "Line_" + lineNum.ToString();
 			
 			// Destroy duplicator scipt
-			UnityEngine.Object.Destroy((Duplicator) newMenuLine.GetComponent(typeof(Duplicator)));
+			UnityEngine.Object.Destroy(newMenuLine.GetComponent(typeof(Duplicator)));
 			
 			// Change RectTransform position and size
-			UnityEngine.RectTransform rem = (UnityEngine.RectTransform) ((UnityEngine.GameObject)newMenuLine).GetComponent(typeof(UnityEngine.RectTransform));
+			UnityEngine.RectTransform lineRect = (UnityEngine.RectTransform) newMenuLine.GetComponent(typeof(UnityEngine.RectTransform));
 			// Every second stripe is greyed and semi-transparent to give alternating bands.
 			flag = !flag;
 			if (!flag)
-				((UnityEngine.UI.Image)((UnityEngine.GameObject)newMenuLine).GetComponent(typeof(UnityEngine.UI.Image))).color = new UnityEngine.Color32(109, 109, 109, 64);
-			rem.parent = ((UnityEngine.RectTransform) GetComponent(typeof(UnityEngine.RectTransform))).parent;
-			UnityEngine.Vector2 anchor = rem.anchorMin;
+				((UnityEngine.UI.Image)newMenuLine.GetComponent(typeof(UnityEngine.UI.Image))).color = new UnityEngine.Color32(109, 109, 109, 64);
+			lineRect.parent = ((UnityEngine.RectTransform) GetComponent(typeof(UnityEngine.RectTransform))).parent;
+			UnityEngine.Vector2 anchor = lineRect.anchorMin;
 			anchor.y = newAnchor;
-			rem.anchorMin = anchor;
+			lineRect.anchorMin = anchor;
 			// The bottom anchor is set before the step and the top after it, so each stripe spans
 			// exactly one step.
 			newAnchor += 0.01f;
-			anchor = rem.anchorMax;
+			anchor = lineRect.anchorMax;
 			anchor.y = newAnchor;
-			rem.anchorMax = anchor;
+			lineRect.anchorMax = anchor;
 			// Zero offsets make each stripe fill its anchor band exactly.
-			rem.offsetMin = UnityEngine.Vector2.zero;
-			rem.offsetMax = UnityEngine.Vector2.zero;
+			lineRect.offsetMin = UnityEngine.Vector2.zero;
+			lineRect.offsetMax = UnityEngine.Vector2.zero;
 		}
 	}
 	
