@@ -21,7 +21,7 @@ public class BatsContainer : UnityEngine.MonoBehaviour
 		if (UnityEngine.Time.time < (timer + 0.5f))
 			audio.volume = UnityEngine.Mathf.Lerp(0, 1.0f, (UnityEngine.Time.time - timer) * 2);
 		else
-			audio.volume = ((float) (transform.childCount * 1.0f) / numBats);
+			audio.volume = transform.childCount * 1.0f / numBats;
 			
 		// Once the last bat is gone the container removes itself and its sound.
 		if (transform.childCount == 0)

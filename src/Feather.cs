@@ -41,10 +41,10 @@ public class Feather : UnityEngine.MonoBehaviour
 		// The taken flag makes sure energy is granted only once, even if the trigger fires again
 		// during the animation.
 		if (!taken)
-			if (((UnityEngine.GameObject) col.collider2D.transform.root.gameObject).name.Equals("Player"))
+			if (col.collider2D.transform.root.gameObject.name.Equals("Player"))
 			{
 				// Add flight energy
-				Globals.wingsBar.fill += (0.03f);
+				Globals.wingsBar.fill += 0.03f;
 				
 				taken = true;
 				StartCoroutine( AnimAndDestroy() );

@@ -15,7 +15,7 @@ public class PlateSegment : MonoBehaviour {
 		if(!Globals.gameOver){
 			var velocityTemp = rigidbody2D.velocity;
 			
-				velocityTemp.x = -Globals.globalSpeed;
+			velocityTemp.x = -Globals.globalSpeed;
 
 			rigidbody2D.velocity = velocityTemp;
 
@@ -26,9 +26,8 @@ public class PlateSegment : MonoBehaviour {
 			}
 		}else{
 
-			var xTemp = 0;
 			var velocityTemp = rigidbody2D.velocity;
-			velocityTemp.x = xTemp;
+			velocityTemp.x = 0;
 			rigidbody2D.velocity = velocityTemp;
 		}
 	}

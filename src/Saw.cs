@@ -39,7 +39,7 @@ public class Saw : MonoBehaviour
 	// Only called when BC is triggered
 	public virtual void OnTriggerEnter2D(Collider2D coll)
     {
-		if( (coll.transform.root).gameObject.layer == 8 && !Globals.gameOver ) { // Player
+		if( coll.transform.root.gameObject.layer == 8 && !Globals.gameOver ) { // Player
 			((Player)coll.gameObject.transform.root.GetComponent(typeof(Player))).KillFromSaw();
 			blade.audio.Play();
 		}
