@@ -191,7 +191,7 @@ public class GameController : UnityEngine.MonoBehaviour
 				Globals.mainScreenScores.UpdateMainScreenScores();
 				Globals.menuScreen.SetActive(true);
 				Globals.menu.MainScreenShow();
-				Globals.globalSpeed = 1.6F;
+				Globals.globalSpeed = Globals.menuSpeed;
 				Globals.gameOver = false;
 				Bat.DestroyAllBats();
 				Feather.DestroyAllFeathers();
@@ -296,7 +296,7 @@ public class GameController : UnityEngine.MonoBehaviour
 				Globals.mainScreenScores.UpdateMainScreenScores();
 				Globals.menuScreen.SetActive(true);
 				Globals.menu.MainScreenShow();
-				Globals.globalSpeed = 1.6F;
+				Globals.globalSpeed = Globals.menuSpeed;
 				Globals.gameOver = false;
 				Bat.DestroyAllBats();
 				Feather.DestroyAllFeathers();
@@ -332,7 +332,7 @@ public class GameController : UnityEngine.MonoBehaviour
 		var animator = (UnityEngine.Behaviour) Globals.player.GetComponent(typeof(UnityEngine.Animator));
 		animator.enabled = true;
 		((UnityEngine.Animator) Globals.player.GetComponent(typeof(UnityEngine.Animator))).SetBool("reset", true);
-		Globals.globalSpeed = 1.6F;
+		Globals.globalSpeed = Globals.menuSpeed;
 		Globals.distance = 0F;
 		Globals.gameState = State.startAnim;
 		var smokeScroll = (ScrollBackground) Globals.smokePlane.GetComponent(typeof(ScrollBackground));
@@ -375,7 +375,7 @@ public class GameController : UnityEngine.MonoBehaviour
 			{
 				Globals.water.BringCloser();
 				// The ramp from 1.6 to maxSpeed takes 0.2 s, from val 4 to 4.2.
-				Globals.globalSpeed = UnityEngine.Mathf.Lerp(1.6F, Globals.maxSpeed, (val - 4F) * 5F);
+				Globals.globalSpeed = UnityEngine.Mathf.Lerp(Globals.menuSpeed, Globals.maxSpeed, (val - 4F) * 5F);
 				smokeScroll.forced = false;
 			}
 			// The camera and worldOffset move from -20 to 0 during the first second. Lerp clamps
